@@ -1,0 +1,57 @@
+using UnityEngine;
+
+public class animacionPlayer1 : MonoBehaviour {
+
+    // Update is called once per frame
+    void Update()
+    {
+        movimiento1 a = (movimiento1)this.transform.parent.gameObject.GetComponent(typeof(movimiento1));
+        bool isSliding2 = this.animation.IsPlaying("Slide2");
+        if (!isSliding2)
+        {
+            isSliding2 = this.animation.IsPlaying("Slide");
+        }
+        a.agachado = isSliding2;
+
+        if (!(((movimiento1)this.transform.parent.gameObject.GetComponent(typeof(movimiento1))).isGrounded))
+        {
+
+            this.animation.Play("Jump");
+        }
+        else
+        {
+            if (!(this.animation.IsPlaying("Slide2")) && !(this.animation.IsPlaying("Slide")) && (((movimiento1)this.transform.parent.gameObject.GetComponent(typeof(movimiento1))).isGrounded))
+                this.animation.Play("Run");
+        }
+
+        if (Input.GetKeyDown("s") && (((movimiento1)this.transform.parent.gameObject.GetComponent(typeof(movimiento1))).isGrounded))
+        {
+            int randomnum = Random.Range(0, 2);
+            this.audio.Play();
+            if (randomnum == 0)
+                this.animation.Play("Slide");
+            else
+                this.animation.Play("Slide2");
+
+        }
+        for (int i = 0; i < Input.touchCount; i++)
+        {
+            if (Input.GetTouch(i).phase == TouchPhase.Began)
+            {
+                if (Input.GetTouch(i).position.x <= Screen.width / 2)
+                {
+                    if (((movimiento1)this.transform.parent.gameObject.GetComponent(typeof(movimiento1))).isGrounded)
+                    {
+                        int randomnum = Random.Range(0, 2);
+                        this.audio.Play();
+                        if (randomnum == 0)
+                            this.animation.Play("Slide");
+                        else
+                            this.animation.Play("Slide2");
+                    }
+
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class musicController : MonoBehaviour {
+	
+	void Awake (){
+		DontDestroyOnLoad (gameObject);
+	}
+	
+	void Update () {
+	}
+}

@@ -1,0 +1,60 @@
+using UnityEngine;
+
+public class scoreBar : MonoBehaviour
+{
+
+	// Use this for initialization
+	void Start()
+	{
+        int screenWidth = Screen.width;
+        Rect pixelRect = guiTexture.pixelInset;
+        pixelRect.width = screenWidth;
+        guiTexture.pixelInset = pixelRect;
+
+        guiTexture.enabled = false;
+        score.enabled = false;
+        scoreBest.enabled = false;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (!GameObject.FindWithTag("Player"))
+        {
+            ScoreScreen();
+        }
+    }
+
+    void OnGUI()
+    {
+        Color col = guiTexture.color;
+        col.a = opacidad;
+        guiTexture.color = col;
+    }
+
+    public GUIText score;
+    public GUIText scoreBest;
+    public GUIText puntaje;
+    public float opacidad;
+
+    public virtual void ScoreScreen()
+    {
+        guiTexture.enabled = true;
+        score.enabled = true;
+        scoreBest.enabled = true;
+        score.text = "Score: " + puntaje.text;
+        if (Time.timeScale <= 3)
+        {
+            int maximo = PlayerPrefs.GetInt("max");
+            scoreBest.guiText.text = "Best: " + maximo;
+            if (int.Parse(puntaje.text) > maximo)  PlayerPrefs.SetInt("max", int.Parse(puntaje.text));
+        }
+        else
+        {
+            int maximo = PlayerPrefs.GetInt("max2");
+            scoreBest.guiText.text = "Best: " + maximo;
+            if (int.Parse(puntaje.text) > maximo) PlayerPrefs.SetInt("max2", int.Parse(puntaje.text));
+        }
+        puntaje.enabled = false;
+    }
+}
