@@ -108,12 +108,11 @@ public static class Host
         return g;
     }
 
-    static Collider Box(GameObject g, float x, float y, float z, bool trigger)
+    static void Box(GameObject g, float x, float y, float z, bool trigger)
     {
         var c = g.AddComponent<Collider>();
         c.size = new Vector3(x, y, z);
         c.isTrigger = trigger;
-        return c;
     }
 
     static Renderer Art(GameObject g, float r = 1, float gr = 1, float b = 1)
