@@ -122,7 +122,7 @@ public static class Host
         return renderer;
     }
 
-    static GUIText Text(string name, string text)
+    static GUIText Label(string name, string text)
     {
         var t = Make(name, 0, 0, 0).AddComponent<GUIText>();
         t.text = text;
@@ -141,7 +141,7 @@ public static class Host
     {
         var black = Make("black", 0, 0, 0).AddComponent<GUITexture>();
         black.color = new Color(0, 0, 0, 1);
-        GUIText l1 = Text("l1", "l1"), l2 = Text("l2", "l2"), l3 = Text("l3", "l3");
+        GUIText l1 = Label("l1", "l1"), l2 = Label("l2", "l2"), l3 = Label("l3", "l3");
         for (int i = 1; i <= 3; i++)
         {
             var pick = Make("pick" + i, i * 2 - 4, 0, 0);
@@ -252,14 +252,14 @@ public static class Host
 
         Art(Make("background", 0, 10, 60), 0.5f, 0.7f, 1).gameObject.AddComponent<tilling>();
 
-        var score = Text("score", "0");
+        var score = Label("score", "0");
         score.gameObject.AddComponent<puntaje>();
         var screen = Make("scoreScreen", 0, 0, 0).AddComponent<GUITexture>();
         screen.color = new Color(0, 0, 0, 1);
         screen.pixelInset = new Rect(0, 0, 100, 120);
         var bar = screen.gameObject.AddComponent<scoreBar>();
-        bar.score = Text("scoreText", "");
-        bar.scoreBest = Text("bestText", "");
+        bar.score = Label("scoreText", "");
+        bar.scoreBest = Label("bestText", "");
         bar.puntaje = score;
         bar.opacidad = 0.6f;
         var shadow = Make("scoreShadow", 0, 0, 0);

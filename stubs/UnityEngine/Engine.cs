@@ -48,7 +48,7 @@ namespace UnityEngine
             foreach (var b in Behaviours(live).Where(b => b.started && b.enabled)) Call(b, "Update");
             foreach (var r in routines.ToList())
                 if (!r.owner) routines.Remove(r);
-                else if (r.frame < Time.frameCount && r.wake <= Time.time) { routines.Remove(r); Step(r.owner, r.routine); }
+                else if (r.frame < Time.frameCount && r.wake <= Time.time) { routines.Remove(r); StartCoroutine(r.owner, r.routine); }
             Physics(live);
             foreach (var b in Behaviours(live).Where(b => b.enabled)) Call(b, "OnGUI");
             foreach (var o in dying.Where(o => o.dieAt <= Time.time).ToList()) Kill(o);
@@ -62,18 +62,14 @@ namespace UnityEngine
         internal static List<Collider> Colliders() => objects.SelectMany(o => o.GetComponents<Collider>()).ToList();
 
         // Messages are found by name, public or not; one that returns an IEnumerator runs as a coroutine.
-        internal static void Call(MonoBehaviour b, string name, object value)
+        internal static void Call(MonoBehaviour b, string name, object value = null)
         {
             var m = b.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (m?.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { value }) is IEnumerator e) StartCoroutine(b, e);
         }
 
-        static void Call(MonoBehaviour b, string name) => Call(b, name, null);
-
         // Runs to the first yield now; WaitForSeconds counts scaled seconds, anything else waits a frame.
-        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine) => Step(owner, routine);
-
-        static void Step(MonoBehaviour owner, IEnumerator routine)
+        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine.MoveNext())
                 routines.Add((owner, routine, routine.Current is WaitForSeconds w ? Time.time + w.seconds : 0, Time.frameCount));
