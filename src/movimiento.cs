@@ -42,7 +42,7 @@ public class movimiento : MonoBehaviour {
 						this.audio.Play();
 						moveDirection.y = jumpSpeed;
                         transform.Translate(0, 0, 0.2f);
-				}else{
+				}else if (moveDirection.y != jumpSpeed){
 						moveDirection = transform.TransformDirection( new Vector3(-speed, 0,0));
 				}
 			}

@@ -37,7 +37,7 @@ public class movimiento1 : MonoBehaviour {
 				if(Input.GetTouch (i).phase == TouchPhase.Began && Input.GetTouch (i).position.x>Screen.width/2){
 						this.audio.Play();
 						moveDirection.y = jumpSpeed;
-				}else{
+				}else if (moveDirection.y != jumpSpeed){
 						moveDirection = transform.TransformDirection( new Vector3(-speed, 0,0));
 				}
 			}

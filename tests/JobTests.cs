@@ -109,6 +109,8 @@ public class JobTests
             Assert.Equal(1f, player.transform.position.y, 2);
             Assert.Equal("Run", Model().current);
         }
+        Play("load 1", "wait 5", "touch 700 200", "touch 100 200", "", "wait 3"); // a left touch in the same frame keeps the jump
+        Assert.True(Find("Player").transform.position.y > 2);
     }
 
     [Fact]
@@ -375,5 +377,7 @@ public class JobTests
         Assert.Equal(start.z, runner.transform.position.z, 3);
         Assert.StartsWith("Slide", Model().current);
         Assert.True(runner.GetComponent<movimiento1>().agachado);
+        Play("wait 15", "key w", "touch 100 200", "", "wait 3");
+        Assert.True(runner.transform.position.y > 2);
     }
 }
