@@ -10,7 +10,6 @@ public class EnemyHealth : MonoBehaviour {
 	public GameObject [] PositionOfBlood;
 
 	public float BloodAmount=0.5f;
-	private int coun = 0;
 
 	public Rigidbody DeadPrefab;
 
@@ -33,12 +32,12 @@ public class EnemyHealth : MonoBehaviour {
 
             for (int i = 0; i <= BloodAmount; i++) // Blood Fx
             {
-                GameObject Blod = Instantiate(BloodChunk[Random.Range(0, BloodChunk.Length)], PositionOfBlood[Random.Range(0, PositionOfBlood.Length)].transform.position, gameObject.transform.rotation) as GameObject;
+                Instantiate(BloodChunk[Random.Range(0, BloodChunk.Length)], PositionOfBlood[Random.Range(0, PositionOfBlood.Length)].transform.position, gameObject.transform.rotation);
             }
 
             if (HP <= 1)
             {
-                Rigidbody BM = Instantiate(DeadPrefab, transform.position, transform.rotation) as Rigidbody;
+                Instantiate(DeadPrefab, transform.position, transform.rotation);
                 Destroy(gameObject);
             }
         }

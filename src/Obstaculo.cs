@@ -21,13 +21,12 @@ public class Obstaculo : MonoBehaviour {
 
     void OnTriggerEnter (Collider other){
 		 
-		bool t = true;
         if (other.tag == "Player")
         {
-            if (pos != 1 || GameObject.FindWithTag("Player").GetComponent<movimiento>().agachado != t)
+            if (pos != 1 || !GameObject.FindWithTag("Player").GetComponent<movimiento>().agachado)
             {
                  Damage();
-                 Transform i = Instantiate(explosion, other.transform.position, Quaternion.identity)as Transform;
+                 Instantiate(explosion, other.transform.position, Quaternion.identity);
                  GameObject.FindWithTag("MainCamera").transform.parent = null;
                  GameObject.FindWithTag("Respawn").transform.parent = null;
                  GameObject.FindWithTag("Respawn").GetComponent<tumba>().Aparecer();
@@ -41,7 +40,7 @@ public class Obstaculo : MonoBehaviour {
     {
         for (int i = 0; i <= BloodAmount; i++) // Blood Fx
         {
-            GameObject Blod = Instantiate(BloodChunk[Random.Range(0, BloodChunk.Length)], (PositionOfBlood[Random.Range(0, PositionOfBlood.Length)].transform.position) + new Vector3(0, 1.5f, 0), gameObject.transform.rotation) as GameObject;
+            Instantiate(BloodChunk[Random.Range(0, BloodChunk.Length)], (PositionOfBlood[Random.Range(0, PositionOfBlood.Length)].transform.position) + new Vector3(0, 1.5f, 0), gameObject.transform.rotation);
         }
     }
 }

@@ -6,9 +6,8 @@ public class scoreBar : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-        int screenWidth = Screen.width;
         Rect pixelRect = guiTexture.pixelInset;
-        pixelRect.width = screenWidth;
+        pixelRect.width = Screen.width;
         guiTexture.pixelInset = pixelRect;
 
         guiTexture.enabled = false;

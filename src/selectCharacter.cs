@@ -13,9 +13,8 @@ public class selectCharacter : UnityEngine.MonoBehaviour
     {
         // The notice backdrop is dimmed to 30% opacity, and the whole notice stays hidden until a
         // locked pick is clicked.
-        float alpha = 0.3f;
         UnityEngine.Color color = black.color;
-        color.a = alpha;
+        color.a = 0.3f;
         black.color = color;
         black.enabled = false;
         l1.enabled = false;

@@ -11,13 +11,11 @@ public class sombra : UnityEngine.MonoBehaviour
         // no object is tagged Player.
         if (UnityEngine.GameObject.FindWithTag("Player"))
         {
-            float x = UnityEngine.GameObject.FindWithTag("Player").transform.position.x;
             UnityEngine.Vector3 position = transform.position;
-            position.x = x;
+            position.x = UnityEngine.GameObject.FindWithTag("Player").transform.position.x;
             transform.position = position;
-            float z = UnityEngine.GameObject.FindWithTag("Player").transform.position.z;
             position = transform.position;
-            position.z = z;
+            position.z = UnityEngine.GameObject.FindWithTag("Player").transform.position.z;
             transform.position = position;
         }
     }
