@@ -26,7 +26,7 @@ public class BloodSplatter : MonoBehaviour {
 	void OnCollisionEnter (Collision col) {
         foreach (string tag in AllowedTags) {
             if (col.gameObject.CompareTag(tag)) {
-                Size=UnityEngine.Random.Range(RandomSizeFrom, RandomSizeTo);
+                Size=Random.Range(RandomSizeFrom, RandomSizeTo);
                 BloodSplatterPrefabSmall.localScale = new Vector3(Size, Size, Size);
                 int randIndex = Random.Range(0,SplatterMaterials.Length);
                 ContactPoint c = col.contacts[0];

@@ -20,7 +20,7 @@ public class EnemyHealth : MonoBehaviour {
 
     //TEST DAMAGE !!
     void Update() {
-        if (Input.GetMouseButton(0)) Damage(UnityEngine.Random.Range(1f, 4f));
+        if (Input.GetMouseButton(0)) Damage(Random.Range(1f, 4f));
     }
 
     public void Damage(float dam)

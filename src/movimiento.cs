@@ -22,7 +22,7 @@ public class movimiento : MonoBehaviour {
 
         transform.LookAt(referencia);
 
-        CharacterController controller = (CharacterController) GetComponent (typeof(CharacterController));
+        CharacterController controller = GetComponent<CharacterController>();
         isGrounded = controller.isGrounded;
 		
 		if (controller.isGrounded) {

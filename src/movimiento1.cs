@@ -19,7 +19,7 @@ public class movimiento1 : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-        CharacterController controller = (CharacterController) GetComponent (typeof(CharacterController));
+        CharacterController controller = GetComponent<CharacterController>();
         isGrounded = controller.isGrounded;
 		
 		if (controller.isGrounded) {

@@ -45,13 +45,13 @@ public class scoreBar : MonoBehaviour
         if (Time.timeScale <= 3)
         {
             int maximo = PlayerPrefs.GetInt("max");
-            scoreBest.guiText.text = "Best: " + maximo;
+            scoreBest.text = "Best: " + maximo;
             if (int.Parse(puntaje.text) > maximo)  PlayerPrefs.SetInt("max", int.Parse(puntaje.text));
         }
         else
         {
             int maximo = PlayerPrefs.GetInt("max2");
-            scoreBest.guiText.text = "Best: " + maximo;
+            scoreBest.text = "Best: " + maximo;
             if (int.Parse(puntaje.text) > maximo) PlayerPrefs.SetInt("max2", int.Parse(puntaje.text));
         }
         puntaje.enabled = false;

@@ -32,19 +32,19 @@ public class spawnersMovement : UnityEngine.MonoBehaviour
             {
                 obs.position = spawner1.position;
                 if (UnityEngine.GameObject.FindWithTag("Player")) obs.LookAt(UnityEngine.GameObject.FindWithTag("Player").transform);
-                if ((Obstaculo) obs.GetComponent(typeof(Obstaculo))) ((Obstaculo) obs.GetComponent(typeof(Obstaculo))).pos = 1;
+                if (obs.GetComponent<Obstaculo>()) obs.GetComponent<Obstaculo>().pos = 1;
             }
             else if (num == 2)
             {
                 obs.position = spawner2.position;
                 if (UnityEngine.GameObject.FindWithTag("Player")) obs.LookAt(UnityEngine.GameObject.FindWithTag("Player").transform);
-                if ((Obstaculo) obs.GetComponent(typeof(Obstaculo))) ((Obstaculo) obs.GetComponent(typeof(Obstaculo))).pos = 2;
+                if (obs.GetComponent<Obstaculo>()) obs.GetComponent<Obstaculo>().pos = 2;
             }
             else if (num == 3)
             {
                 obs.position = spawner3.position;
                 if (UnityEngine.GameObject.FindWithTag("Player")) obs.LookAt(UnityEngine.GameObject.FindWithTag("Player").transform);
-                if ((Obstaculo) obs.GetComponent(typeof(Obstaculo))) ((Obstaculo) obs.GetComponent(typeof(Obstaculo))).pos = 3;
+                if (obs.GetComponent<Obstaculo>()) obs.GetComponent<Obstaculo>().pos = 3;
             }
             // Every shadow goes to spawner4, whatever lane its obstacle took.
             UnityEngine.Transform sombra = UnityEngine.GameObject.Find("/Bombs/sombra" + contador).transform;

@@ -9,6 +9,6 @@ public class triggerEnvironment : UnityEngine.MonoBehaviour
     {
         // Only colliders tagged Player switch the environment through activar's
         // environmentController.
-        if (other.tag == "Player") ((environmentController) activar.GetComponent(typeof(environmentController))).Enviroment();
+        if (other.tag == "Player") activar.GetComponent<environmentController>().Enviroment();
     }
 }
