@@ -12,23 +12,23 @@ public class animacionPlayer : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        movimiento a = (movimiento)this.transform.parent.gameObject.GetComponent(typeof(movimiento));
-        bool isSliding2 = this.animation.IsPlaying("Slide2");
-        if(!isSliding2) { isSliding2 = this.animation.IsPlaying("Slide"); }
-        a.agachado = isSliding2;
+        movimiento movement = this.transform.parent.gameObject.GetComponent<movimiento>();
+        bool isSliding = this.animation.IsPlaying("Slide2");
+        if(!isSliding) { isSliding = this.animation.IsPlaying("Slide"); }
+        movement.agachado = isSliding;
 
-        if (!(((movimiento)this.transform.parent.gameObject.GetComponent(typeof(movimiento))).isGrounded))
+        if (!movement.isGrounded)
         {
 
             this.animation.Play("Jump");  
         }
         else
         {
-            if(!(this.animation.IsPlaying("Slide2")) && !(this.animation.IsPlaying("Slide")) && (((movimiento)this.transform.parent.gameObject.GetComponent(typeof(movimiento))).isGrounded))
+            if(!(this.animation.IsPlaying("Slide2")) && !(this.animation.IsPlaying("Slide")) && movement.isGrounded)
             this.animation.Play("Run");
         }
 		
-		if (Input.GetKeyDown("s") && (((movimiento)this.transform.parent.gameObject.GetComponent(typeof(movimiento))).isGrounded)) {
+		if (Input.GetKeyDown("s") && movement.isGrounded) {
 			int randomnum=Random.Range(0,2);
 			this.audio.Play();
 			if(randomnum==0)
@@ -40,7 +40,7 @@ public class animacionPlayer : MonoBehaviour {
 		for ( int i =0; i < Input.touchCount;i++){
 			if(Input.GetTouch (i).phase == TouchPhase.Began){
 				if(Input.GetTouch (i).position.x <= Screen.width/2){
-					if(((movimiento)this.transform.parent.gameObject.GetComponent(typeof(movimiento))).isGrounded){
+					if(movement.isGrounded){
 						int randomnum=Random.Range(0,2);
 						this.audio.Play();
 						if(randomnum==0)

@@ -5,26 +5,26 @@ public class animacionPlayer1 : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
-        movimiento1 a = (movimiento1)this.transform.parent.gameObject.GetComponent(typeof(movimiento1));
-        bool isSliding2 = this.animation.IsPlaying("Slide2");
-        if (!isSliding2)
+        movimiento1 movement = this.transform.parent.gameObject.GetComponent<movimiento1>();
+        bool isSliding = this.animation.IsPlaying("Slide2");
+        if (!isSliding)
         {
-            isSliding2 = this.animation.IsPlaying("Slide");
+            isSliding = this.animation.IsPlaying("Slide");
         }
-        a.agachado = isSliding2;
+        movement.agachado = isSliding;
 
-        if (!(((movimiento1)this.transform.parent.gameObject.GetComponent(typeof(movimiento1))).isGrounded))
+        if (!movement.isGrounded)
         {
 
             this.animation.Play("Jump");
         }
         else
         {
-            if (!(this.animation.IsPlaying("Slide2")) && !(this.animation.IsPlaying("Slide")) && (((movimiento1)this.transform.parent.gameObject.GetComponent(typeof(movimiento1))).isGrounded))
+            if (!(this.animation.IsPlaying("Slide2")) && !(this.animation.IsPlaying("Slide")) && movement.isGrounded)
                 this.animation.Play("Run");
         }
 
-        if (Input.GetKeyDown("s") && (((movimiento1)this.transform.parent.gameObject.GetComponent(typeof(movimiento1))).isGrounded))
+        if (Input.GetKeyDown("s") && movement.isGrounded)
         {
             int randomnum = Random.Range(0, 2);
             this.audio.Play();
@@ -40,7 +40,7 @@ public class animacionPlayer1 : MonoBehaviour {
             {
                 if (Input.GetTouch(i).position.x <= Screen.width / 2)
                 {
-                    if (((movimiento1)this.transform.parent.gameObject.GetComponent(typeof(movimiento1))).isGrounded)
+                    if (movement.isGrounded)
                     {
                         int randomnum = Random.Range(0, 2);
                         this.audio.Play();
