@@ -1,6 +1,5 @@
 using System;
 
-[System.Serializable]
 public class selectCharacter : UnityEngine.MonoBehaviour
 {
     public int character;
@@ -8,7 +7,6 @@ public class selectCharacter : UnityEngine.MonoBehaviour
     public UnityEngine.GUIText l1;
     public UnityEngine.GUIText l2;
     public UnityEngine.GUIText l3;
-    public selectCharacter() {}
     public virtual void Start()
     {
         // The notice backdrop is dimmed to 30% opacity, and the whole notice stays hidden until a

@@ -1,9 +1,7 @@
 using System;
 
-[System.Serializable]
 public class sombra : UnityEngine.MonoBehaviour
 {
-    public sombra() {}
     public virtual void Start() {}
     public virtual void Update()
     {

@@ -1,6 +1,5 @@
 using System;
 
-[System.Serializable]
 public class spawnersMovement : UnityEngine.MonoBehaviour
 {
     public UnityEngine.Transform referencia;

@@ -1,10 +1,8 @@
 using System;
 
-[System.Serializable]
 public class tilling : UnityEngine.MonoBehaviour
 {
-    public float scrollSpeed;
-    public tilling() { this.scrollSpeed = 0.5f; }
+    public float scrollSpeed = 0.5f;
     public virtual void Start() {}
     public virtual void Update()
     {

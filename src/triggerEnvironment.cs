@@ -1,10 +1,8 @@
 using System;
 
-[System.Serializable]
 public class triggerEnvironment : UnityEngine.MonoBehaviour
 {
     public UnityEngine.Transform activar;
-    public triggerEnvironment() {}
     public virtual void OnTriggerEnter(UnityEngine.Collider other)
     {
         // Only colliders tagged Player switch the environment through activar's

@@ -1,6 +1,5 @@
 using System;
 
-[System.Serializable]
 public class tumba : UnityEngine.MonoBehaviour
 {
     public float maximum;
@@ -9,7 +8,6 @@ public class tumba : UnityEngine.MonoBehaviour
     public UnityEngine.Vector3 targetScale;
     public float speed;
     private UnityEngine.Quaternion rotacion;
-    public tumba() {}
     public virtual void Start()
     {
         rotacion = transform.rotation;
