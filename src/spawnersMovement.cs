@@ -60,6 +60,6 @@ public class spawnersMovement : UnityEngine.MonoBehaviour
         transform.LookAt(referencia);
         transform.Translate(-speed * UnityEngine.Time.deltaTime, 0f, 0f);
         float actual = UnityEngine.Vector3.Distance(referencia.position, transform.position);
-        if (!(UnityEngine.Mathf.Abs(actual - distancia) <= 1)) transform.Translate(0f, 0f, 0.5f);
+        if (UnityEngine.Mathf.Abs(actual - distancia) > 1) transform.Translate(0f, 0f, 0.5f);
     }
 }

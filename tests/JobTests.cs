@@ -1,5 +1,5 @@
-// One short test a job of the jobs list, played on the example's levels through its commands, then
-// the rules that the jobs rest on.
+// One short test for each thing the game does, played on the example's levels through its commands,
+// then the rules that those rest on.
 using System;
 using System.IO;
 using System.Linq;
